@@ -1,8 +1,10 @@
-// Stand-in for the TV server: loads a plug-in, starts it and raises its events.
+// Stand-in for the TV server and its configuration program: loads a plug-in, starts it and raises its events.
 using System;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
+using System.Windows.Forms;
+using SetupTv;
 using TvControl;
 using TvDatabase;
 using TvEngine;
@@ -38,6 +40,15 @@ namespace TvService
         OnTvServerEvent(this, args);
     }
 
+    public static Form ConfigurationWindow(SectionSettings section)
+    {
+      Form window = new Form { Text = "TV Server Configuration", ClientSize = section.Size };
+      window.Controls.Add(section);
+      window.Shown += delegate { section.OnSectionActivated(); };
+      window.FormClosed += delegate { section.OnSectionDeActivated(); };
+      return window;
+    }
+
     static void Main(string[] args)
     {
       if (args[0] == "receiver")
@@ -46,6 +57,11 @@ namespace TvService
         Thread.Sleep(Timeout.Infinite);
       }
       TvServer server = new TvServer(args[0]);
+      if (args.Length > 1 && args[1] == "setup")
+      {
+        Application.Run(ConfigurationWindow(server.Plugin.Setup));
+        return;
+      }
       Console.WriteLine("server: plug-in {0} {1} by {2}", server.Plugin.Name, server.Plugin.Version, server.Plugin.Author);
       server.Plugin.Start(server);
       foreach (string tvEvent in args.Skip(1))

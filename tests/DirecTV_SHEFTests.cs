@@ -1,5 +1,9 @@
 using System;
+using System.Diagnostics;
 using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using SetupTv.Sections;
 using TvDatabase;
 using TvService;
 using Xunit;
@@ -72,5 +76,57 @@ public class DirecTV_SHEFTests : IDisposable
     _server.Raise("StartZapChannel:202");
     Console.SetOut(console);
     Assert.Contains("[Error] DirecTV SHEF - DirecTV_SHEF_OnTvServerEvent()", log.ToString());
+  }
+
+  [Fact]
+  public void PageShowsTheStoredAddressAndStoresTheTypedOneForTheNextStart()
+  {
+    Store("localhost");
+    DirecTV_SHEFSetup page = (DirecTV_SHEFSetup)_server.Plugin.Setup;
+    Form window = TvServer.ConfigurationWindow(page);
+    window.Show();
+    Application.DoEvents();
+    Assert.Equal("localhost", page.ReceiverAddress);
+    page.ReceiverAddress = "127.0.0.1";
+    window.Close();
+    Process server = Process.Start(new ProcessStartInfo("mono", "TvService.exe DirecTV_SHEF.dll StartTimeShifting:202") { UseShellExecute = false, WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory });
+    server.WaitForExit();
+    Assert.Equal(new[] { PowerOn }, _receiver.Commands);
+  }
+
+  [Fact]
+  public void TestButtonReportsWhetherTheReceiverAnswers()
+  {
+    DirecTV_SHEFSetup page = (DirecTV_SHEFSetup)_server.Plugin.Setup;
+    Form window = TvServer.ConfigurationWindow(page);
+    window.Show();
+    Application.DoEvents();
+    Assert.Equal("DirecTV receiver communication ok", ClickTest(window));
+    page.ReceiverAddress = " ";
+    Assert.Equal("Missing address", ClickTest(window));
+    Assert.Equal(new[] { PowerOn }, _receiver.Commands);
+    _receiver.Stop();
+    page.ReceiverAddress = "127.0.0.1";
+    Assert.Equal("DirecTV receiver communication failed", ClickTest(window));
+    window.Close();
+  }
+
+  static string ClickTest(Form window)
+  {
+    string caption = null;
+    Timer timer = new Timer { Interval = 100 };
+    timer.Tick += delegate
+    {
+      Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f != window);
+      if (box != null)
+      {
+        caption = box.Text;
+        box.Close();
+      }
+    };
+    timer.Start();
+    ((Button)window.Controls.Find("buttonTest", true)[0]).PerformClick();
+    timer.Dispose();
+    return caption;
   }
 }
