@@ -40,7 +40,7 @@ namespace TvDatabase
     {
       if (!File.Exists(FileName))
         return new Dictionary<string, string>();
-      return File.ReadAllLines(FileName).Select(l => l.Split(new[] { '=' }, 2)).Where(p => p.Length == 2).ToDictionary(p => p[0], p => p[1]);
+      return File.ReadAllLines(FileName).Select(l => l.Split(new[] { '=' }, 2)).ToDictionary(p => p[0], p => p[1]);
     }
 
     public Setting GetSetting(string name)

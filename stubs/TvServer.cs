@@ -33,7 +33,7 @@ namespace TvService
       int number;
       IChannel channel = new RadioChannel { Name = parts[1] };
       if (int.TryParse(parts[1], out number))
-        channel = new AnalogChannel { ChannelNumber = number, Name = "Analog " + number, VideoSource = VideoInputType.Tuner };
+        channel = new AnalogChannel { ChannelNumber = number, Name = "Analog " + number };
       Console.WriteLine("server: {0} on {1}", parts[0], channel.Name);
       TvServerEventArgs args = new TvServerEventArgs { EventType = (TvServerEventType)Enum.Parse(typeof(TvServerEventType), parts[0]), channel = channel, Card = new Card { Id = 1 } };
       if (OnTvServerEvent != null)
