@@ -31,16 +31,8 @@ namespace TvLibrary.Interfaces
 {
   public class GlobalServiceProvider
   {
-    static readonly GlobalServiceProvider _instance = new GlobalServiceProvider();
+    public static readonly GlobalServiceProvider Instance = new GlobalServiceProvider();
     readonly Dictionary<Type, object> _services = new Dictionary<Type, object>();
-
-    public static GlobalServiceProvider Instance
-    {
-      get
-      {
-        return _instance;
-      }
-    }
 
     public void Add<T>(T service)
     {
