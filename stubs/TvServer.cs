@@ -26,7 +26,6 @@ namespace TvService
       Plugin = (ITvServerPlugin)Activator.CreateInstance(type);
     }
 
-    // Raises an event such as StartZapChannel:202 on an analog channel, or StartZapChannel:radio on a radio station.
     public void Raise(string tvEvent)
     {
       string[] parts = tvEvent.Split(':');
