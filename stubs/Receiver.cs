@@ -1,6 +1,7 @@
 // Stand-in for the DirecTV receiver: takes the power and tune commands on 127.0.0.1:8080 and keeps the box's state.
 using System;
 using System.Collections.Generic;
+using System.Collections.Specialized;
 using System.Net;
 using System.Text;
 using System.Threading;
@@ -52,7 +53,7 @@ namespace TvService
       }
     }
 
-    string Answer(string path, System.Collections.Specialized.NameValueCollection query)
+    string Answer(string path, NameValueCollection query)
     {
       int major, minor;
       if (path == "/remote/processKey" && (query["key"] == "poweron" || query["key"] == "poweroff"))
