@@ -95,9 +95,11 @@ namespace TvEngine
       string well = "http://" + _receiverAddress + ":8080/" + cmd;
       System.Net.WebRequest req = System.Net.WebRequest.Create(well);
       // This blocks until the receiver answers. The body is read below but never used.
-      System.Net.WebResponse resp = req.GetResponse();
-      System.IO.StreamReader sr = new System.IO.StreamReader(resp.GetResponseStream());
-      string results = sr.ReadToEnd();
+      using (System.Net.WebResponse resp = req.GetResponse())
+      using (System.IO.StreamReader sr = new System.IO.StreamReader(resp.GetResponseStream()))
+      {
+        string results = sr.ReadToEnd();
+      }
     }
     #endregion
     #region TV Service Event Handler
