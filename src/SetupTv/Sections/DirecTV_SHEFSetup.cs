@@ -67,9 +67,11 @@ namespace SetupTv.Sections
       {
         // The test sends a real poweron key, so a passing test turns the receiver on.
         System.Net.WebRequest req = System.Net.WebRequest.Create("http://" + ip + ":8080/remote/processKey?key=poweron");
-        System.Net.WebResponse resp = req.GetResponse();
-        System.IO.StreamReader sr = new System.IO.StreamReader(resp.GetResponseStream());
-        string results = sr.ReadToEnd();
+        using (System.Net.WebResponse resp = req.GetResponse())
+        using (System.IO.StreamReader sr = new System.IO.StreamReader(resp.GetResponseStream()))
+        {
+          string results = sr.ReadToEnd();
+        }
         System.Net.HttpWebRequest httpreq = (System.Net.HttpWebRequest)req;
         MessageBox.Show(this, "Your DirecTV receiver should have turned on", "DirecTV receiver communication ok", MessageBoxButtons.OK, MessageBoxIcon.Information);
       }
