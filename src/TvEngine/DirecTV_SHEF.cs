@@ -166,7 +166,7 @@ namespace TvEngine
       try
       {
         TvBusinessLayer layer = new TvBusinessLayer();
-        // The address is stored as given, without trimming.
+        // The address is stored as given; the page trims it.
         Setting setting = layer.GetSetting("DirecTV_SHEF_ReceiverAddress");
         setting.Value = _receiverAddress;
         setting.Persist();

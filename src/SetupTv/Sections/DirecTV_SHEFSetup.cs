@@ -34,7 +34,7 @@ namespace SetupTv.Sections
     {
       // SaveSettings stores the static address, so the text box value must be copied into it
       // first; otherwise the previous address is saved.
-      TvEngine.DirecTV_SHEF.ReceiverAddress = ReceiverAddress;
+      TvEngine.DirecTV_SHEF.ReceiverAddress = ReceiverAddress.Trim();
       TvEngine.DirecTV_SHEF.SaveSettings();
       base.OnSectionDeActivated();
       TvLibrary.Log.Log.Info("DirecTV SHEF: Configuration deactivated");
