@@ -81,8 +81,7 @@ namespace TvEngine
       get
       {
         // A new page is built on each access.
-        SetupTv.Sections.DirecTV_SHEFSetup dtvsetup = new SetupTv.Sections.DirecTV_SHEFSetup();
-        return dtvsetup;
+        return new SetupTv.Sections.DirecTV_SHEFSetup();
       }
     }
     #endregion
@@ -92,13 +91,13 @@ namespace TvEngine
     // this method sends a command to the DirecTV box
     static private void SendDTVCommand(string cmd)
     {
-      string well = "http://" + _receiverAddress + ":8080/" + cmd;
-      System.Net.WebRequest req = System.Net.WebRequest.Create(well);
+      string url = "http://" + _receiverAddress + ":8080/" + cmd;
+      System.Net.WebRequest req = System.Net.WebRequest.Create(url);
       // This blocks until the receiver answers. The body is read below but never used.
       using (System.Net.WebResponse resp = req.GetResponse())
       using (System.IO.StreamReader sr = new System.IO.StreamReader(resp.GetResponseStream()))
       {
-        string results = sr.ReadToEnd();
+        sr.ReadToEnd();
       }
     }
     #endregion
@@ -111,23 +110,23 @@ namespace TvEngine
       try
       {
         TvServerEventArgs tvArgs = (TvServerEventArgs)eventArgs;
-        AnalogChannel _currentChannel = tvArgs.channel as AnalogChannel;
+        AnalogChannel currentChannel = tvArgs.channel as AnalogChannel;
         // if channel isn't even an analog channel (such as a radio station playing) don't waste time even dealing with it
-        if (_currentChannel == null)
+        if (currentChannel == null)
           return;
 
         if (tvArgs.EventType == TvServerEventType.StartZapChannel)
         {
-          TvLibrary.Log.Log.Debug("DirecTV SHEF - Channel change for CardId: {0}, Channel: {1} - Channel:{2} - VideoSource: {3}", tvArgs.Card.Id, _currentChannel.ChannelNumber, _currentChannel.Name, _currentChannel.VideoSource.ToString());
+          TvLibrary.Log.Log.Debug("DirecTV SHEF - Channel change for CardId: {0}, Channel: {1} - Channel:{2} - VideoSource: {3}", tvArgs.Card.Id, currentChannel.ChannelNumber, currentChannel.Name, currentChannel.VideoSource.ToString());
           // turn the box on, then tune it to the new channel
           SendDTVCommand("remote/processKey?key=poweron");
           // For ChannelNumber 202 this sends tv/tune?major=202&minor=65535.
-          SendDTVCommand("tv/tune?major=" + _currentChannel.ChannelNumber.ToString() + "&minor=65535");
+          SendDTVCommand("tv/tune?major=" + currentChannel.ChannelNumber.ToString() + "&minor=65535");
         }
 
         if (tvArgs.EventType == TvServerEventType.StartTimeShifting)
         {
-          TvLibrary.Log.Log.Debug("DirecTV SHEF - Start time shifting for CardId: {0}, Channel: {1} - Channel:{2} - VideoSource: {3}", tvArgs.Card.Id, _currentChannel.ChannelNumber, _currentChannel.Name, _currentChannel.VideoSource.ToString());
+          TvLibrary.Log.Log.Debug("DirecTV SHEF - Start time shifting for CardId: {0}, Channel: {1} - Channel:{2} - VideoSource: {3}", tvArgs.Card.Id, currentChannel.ChannelNumber, currentChannel.Name, currentChannel.VideoSource.ToString());
           // make sure the box is turned on
           SendDTVCommand("remote/processKey?key=poweron");
         }
@@ -135,7 +134,7 @@ namespace TvEngine
         // This powers the box off whenever time shifting on an analog channel ends.
         if (tvArgs.EventType == TvServerEventType.EndTimeShifting)
         {
-          TvLibrary.Log.Log.Debug("DirecTV SHEF - End time shifting for CardId: {0}, Channel: {1} - Channel:{2} - VideoSource: {3}", tvArgs.Card.Id, _currentChannel.ChannelNumber, _currentChannel.Name, _currentChannel.VideoSource.ToString());
+          TvLibrary.Log.Log.Debug("DirecTV SHEF - End time shifting for CardId: {0}, Channel: {1} - Channel:{2} - VideoSource: {3}", tvArgs.Card.Id, currentChannel.ChannelNumber, currentChannel.Name, currentChannel.VideoSource.ToString());
           // turn the box off
           SendDTVCommand("remote/processKey?key=poweroff");
         }
