@@ -70,9 +70,8 @@ namespace SetupTv.Sections
         using (System.Net.WebResponse resp = req.GetResponse())
         using (System.IO.StreamReader sr = new System.IO.StreamReader(resp.GetResponseStream()))
         {
-          string results = sr.ReadToEnd();
+          sr.ReadToEnd();
         }
-        System.Net.HttpWebRequest httpreq = (System.Net.HttpWebRequest)req;
         MessageBox.Show(this, "Your DirecTV receiver should have turned on", "DirecTV receiver communication ok", MessageBoxButtons.OK, MessageBoxIcon.Information);
       }
       catch (Exception ex)
