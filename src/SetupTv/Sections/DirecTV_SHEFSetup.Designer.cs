@@ -9,7 +9,7 @@ namespace SetupTv.Sections
     private System.Windows.Forms.GroupBox groupBoxTest;
     private System.Windows.Forms.TextBox tbAddress;
     private System.Windows.Forms.Button buttonTest;
-    private System.Windows.Forms.Label labelAboutComskip;
+    private System.Windows.Forms.Label labelAbout;
     private System.Windows.Forms.OpenFileDialog openFileDialog;
 
     /// <summary> 
@@ -36,7 +36,7 @@ namespace SetupTv.Sections
       this.groupBoxTest = new System.Windows.Forms.GroupBox();
       this.tbAddress = new System.Windows.Forms.TextBox();
       this.buttonTest = new System.Windows.Forms.Button();
-      this.labelAboutComskip = new System.Windows.Forms.Label();
+      this.labelAbout = new System.Windows.Forms.Label();
       this.openFileDialog = new System.Windows.Forms.OpenFileDialog();
       this.groupBoxTest.SuspendLayout();
       this.SuspendLayout();
@@ -72,14 +72,14 @@ namespace SetupTv.Sections
       this.buttonTest.UseVisualStyleBackColor = true;
       this.buttonTest.Click += new System.EventHandler(this.buttonTest_Click);
       // 
-      // labelAboutComskip
+      // labelAbout
       // 
-      this.labelAboutComskip.Location = new System.Drawing.Point(8, 320);
-      this.labelAboutComskip.Name = "labelAboutComskip";
-      this.labelAboutComskip.Size = new System.Drawing.Size(344, 20);
-      this.labelAboutComskip.TabIndex = 5;
-      this.labelAboutComskip.Text = "Change channels on DirecTV receivers that support SHEF ip control";
-      this.labelAboutComskip.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
+      this.labelAbout.Location = new System.Drawing.Point(8, 320);
+      this.labelAbout.Name = "labelAbout";
+      this.labelAbout.Size = new System.Drawing.Size(344, 20);
+      this.labelAbout.TabIndex = 5;
+      this.labelAbout.Text = "Change channels on DirecTV receivers that support SHEF ip control";
+      this.labelAbout.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
       // 
       // openFileDialog
       // 
@@ -87,7 +87,7 @@ namespace SetupTv.Sections
       // 
       // DirecTV_SHEFSetup
       // 
-      this.Controls.Add(this.labelAboutComskip);
+      this.Controls.Add(this.labelAbout);
       this.Controls.Add(this.groupBoxTest);
       this.Name = "DirecTV_SHEFSetup";
       this.Size = new System.Drawing.Size(362, 354);
